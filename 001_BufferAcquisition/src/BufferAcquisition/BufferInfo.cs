@@ -1,0 +1,44 @@
+namespace BufferAcquisition
+{
+	/// <summary>
+	/// This structure contains information about a 
+	/// specific frame buffer.
+	/// </summary>
+	public class BufferInfo
+	{
+		/// <summary>
+		/// The internal constructor means only this library creates instances. Callers receive them
+		/// filled in from ManBufferInfo.
+		/// </summary>
+		internal BufferInfo() {}
+		/// <summary>
+		/// Indicates which buffer this structure represents. It will always 
+		/// be a number between 0 and (numberOfBuffers-1).
+		/// </summary>
+		public uint m_BufferNumber;
+		/// <summary>
+		/// If AcqState equals CF the ME3 
+		/// will increment this number each time the camera fires 
+		/// a frame signal.
+		/// </summary>
+		public uint m_FrameCount;
+		/// <summary>
+		/// Will be zero until a frame has been acquired, 
+		/// at which point it will always be non-zero.
+		/// </summary>
+		public uint m_NumLinesAcquired;
+		/// <summary>
+		/// The number of items currently queued at the done point.
+		/// </summary>
+		public uint m_NumItemsOnQueue;
+		/// <summary>
+		/// The timestamp of the frame.
+		/// </summary>
+		public TimeStamp m_TimeStamp;
+		/// <summary>
+		/// The pointer in memory to the frame for which this
+		/// buffer represents.
+		/// </summary>
+		public unsafe uint* m_BufData;
+	}
+}
