@@ -4,13 +4,8 @@ namespace BufferAcquisition
 	/// This structure contains information about a 
 	/// specific frame buffer.
 	/// </summary>
-	public class BufferInfo
+	public partial class BufferInfo
 	{
-		/// <summary>
-		/// The internal constructor means only this library creates instances. Callers receive them
-		/// filled in from ManBufferInfo.
-		/// </summary>
-		internal BufferInfo() {}
 		/// <summary>
 		/// Indicates which buffer this structure represents. It will always 
 		/// be a number between 0 and (numberOfBuffers-1).
@@ -31,14 +26,5 @@ namespace BufferAcquisition
 		/// The number of items currently queued at the done point.
 		/// </summary>
 		public uint m_NumItemsOnQueue;
-		/// <summary>
-		/// The timestamp of the frame.
-		/// </summary>
-		public TimeStamp m_TimeStamp;
-		/// <summary>
-		/// The pointer in memory to the frame for which this
-		/// buffer represents.
-		/// </summary>
-		public unsafe uint* m_BufData;
 	}
 }

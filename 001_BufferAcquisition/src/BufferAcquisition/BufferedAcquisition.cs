@@ -223,27 +223,27 @@ namespace BufferAcquisition
             return m_Board.AcqEngine.SetupOptions;
         }
 
-        public void StartAcquisition(AcqControlOptions options)
+        public void StartAcquisition(AcqControlOptions options = AcqControlOptions.Wait)
         {
             m_Board.AcqEngine.StartAcquisition(options);
         }
 
-        public void StopAcquisition(AcqControlOptions options)
+        public void StopAcquisition(AcqControlOptions options = AcqControlOptions.Wait)
         {
             m_Board.AcqEngine.StopAcquisition(options);
         }
 
-        public void AbortAcquisition(AcqControlOptions options)
+        public void AbortAcquisition(AcqControlOptions options = AcqControlOptions.Wait)
         {
             m_Board.AcqEngine.AbortAcquisition(options);
         }
 
-        public void PauseAcquisition(AcqControlOptions options)
+        public void PauseAcquisition(AcqControlOptions options = AcqControlOptions.Wait)
         {
             m_Board.AcqEngine.PauseAcquisition(options);
         }
 
-        public void ResumeAcquisition(AcqControlOptions options)
+        public void ResumeAcquisition(AcqControlOptions options = AcqControlOptions.Wait)
         {
             m_Board.AcqEngine.ResumeAcquisition(options);
         }

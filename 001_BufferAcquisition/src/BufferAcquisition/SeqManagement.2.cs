@@ -7,26 +7,9 @@ namespace BufferAcquisition
     /// <summary>
     /// This class will have all the sequence related management
     /// </summary>
-    internal class SeqManagement
+    internal partial class SeqManagement
     {
         #region Data handling methods
-
-        #region Private members
-        /// <summary>
-        /// A Board Reference
-        /// </summary>
-        private Board m_Board;
-        #endregion Private Members
-
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="board">board object</param>
-        public SeqManagement(Board board)
-        {
-            // Store the board
-            m_Board = board;
-        }
 
 
         /// <summary>

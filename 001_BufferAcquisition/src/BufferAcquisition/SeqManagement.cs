@@ -5,7 +5,7 @@ namespace BufferAcquisition
 	/// Sequence mode wrapper. Both calls require an open board that is set up, so a sequence can
 	/// only be prepared after buffers exist.
 	/// </summary>
-	internal class SeqManagement
+	internal partial class SeqManagement
 	{
 		Board m_Board;
 

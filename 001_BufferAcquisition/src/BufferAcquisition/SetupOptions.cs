@@ -11,6 +11,11 @@ namespace BufferAcquisition
         InvertEvenFrames   = 256,
         InvertOddFrames    = 512,
         OnlyOddLines       = 1024,
-        OnlyEvenLines      = 2048
+        OnlyEvenLines      = 2048,
+        UseStopCmd         = 1,
+        OverwriteLimit     = 2,
+        SkipMissedFrames   = 4,
+        OverwriteBuffer    = 8,
+        UserProvidedBuffers= 16
 	}
 }

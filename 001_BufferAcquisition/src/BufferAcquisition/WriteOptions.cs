@@ -15,6 +15,10 @@ namespace BufferAcquisition
         AFPDF1024Files           = 128,
         TwoXMode                 = 256,
         UnpackPixels             = 512,
-        UnpackPixelsNoSwap       = 1024
+        UnpackPixelsNoSwap       = 1024,
+        AsyncWrite               = 2048,
+        TopDown                  = 4096,
+        Transpose                = 8192,
+        SwapBuf                  = 16384
 	}
 }

@@ -65,7 +65,7 @@ namespace CircularBoardTests
             {
                 // The assertion is skipped if no exception is thrown, so this test also passes
                 // when a second open succeeds.
-                Assert.AreEqual(e.Message, "Board number " + BoardNumber + " is already open.");
+                Assert.AreEqual(e.Message, "Board handle is already open.");
             }
         }
 

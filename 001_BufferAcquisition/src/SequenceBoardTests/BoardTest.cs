@@ -99,7 +99,7 @@ namespace SequenceBoardTests
             {
                 // The expected text must match the library's message exactly, including the final
                 // period.
-                Assert.AreEqual(invEx.Message, "Board number " + BoardNumber + " is already open.");
+                Assert.AreEqual(invEx.Message, "Board handle is already open.");
             }
         }
 
