@@ -7,7 +7,7 @@ namespace CircAcqConsoleApp
     class Program
     {
         /// <summary>
-        /// This flag is shared between threads. The keyboard thread and every non-Good frame status
+        /// This flag is shared between threads. The keyboard thread and every other frame status
         /// clear it, and the frame loop stops once it is false.
         /// </summary>
         private static Boolean Acquiring = true;  // used to detect keystrokes and wait for frame done errors
@@ -41,8 +41,8 @@ namespace CircAcqConsoleApp
                 // Define setup and operation parameters
                 ///////////////////////////////////////////////
 
-                CirAcq.SetOverwriteMethod(OverwriteMethod.eDefault);
-                CirAcq.SetSetupOptions(SetupOptions.eDefault);
+                CirAcq.SetOverwriteMethod(OverwriteMethod.Stop);
+                CirAcq.SetSetupOptions(SetupOptions.Default);
 
                 // setup done
                 CirAcq.Setup(numBuffer);
@@ -56,7 +56,7 @@ namespace CircAcqConsoleApp
                 FrameThread.Start();
 
                 // Start acquisition on first board in free run mode.
-                CirAcq.StartAcquisition(AcqControlOptions.eFreeRun);
+                CirAcq.StartAcquisition(AcqControlOptions.Wait);
 
                 // Ask to press key to stop acquisition, and start the keyboard thread
                 Console.WriteLine("Press any key to stop acquisition.");
@@ -104,7 +104,7 @@ namespace CircAcqConsoleApp
 
         /// <summary>
         /// Waits for frame to complete. Breaks loop if keystroke detected, or
-        /// WaitForFrame returns something other than Good.
+        /// WaitForFrame returns something other than FrameAcquired.
         /// </summary>
         private static void WaitForFrameThread()
         {
@@ -123,10 +123,10 @@ namespace CircAcqConsoleApp
                     // Wait up to 5 seconds for the frame to complete
                     FrameStatus = CirAcq.WaitForFrameDone(5000, ref BuffInfo);
 
-                    if (FrameStatus == WaitFrameDoneReturns.Good)
+                    if (FrameStatus == WaitFrameDoneReturns.FrameAcquired)
                     {
-                        // Only a Good return hands over a filled buffer, and its number is in the
-                        // range 0 to numBuffer-1. Marking it eEmpty afterwards puts it back in the
+                        // Only a FrameAcquired return hands over a filled buffer, and its number is in the
+                        // range 0 to numBuffer-1. Marking it Available afterwards puts it back in the
                         // ring. A buffer that is never marked stays full and cannot be reused.
                         System.Drawing.Bitmap bitmap = CirAcq.GetBufferBitmap(BuffInfo.m_BufferNumber);
                         // Combo with buffer number ranging from 0 to numbuf-1, wich is 9
@@ -134,20 +134,20 @@ namespace CircAcqConsoleApp
                         // Combo with pixel coordinates between 0,0 up to 799, 599
                         Console.WriteLine("Pixel[0,0] = {0}", PixelColor);
                         // Signal the driver that we are done processing this buffer
-                        CirAcq.SetBufferStatus(BuffInfo.m_BufferNumber, BufferStatus.eEmpty);
+                        CirAcq.SetBufferStatus(BuffInfo.m_BufferNumber, BufferStatus.Available);
                     }
-                    else if (FrameStatus == WaitFrameDoneReturns.Stopped)
+                    else if (FrameStatus == WaitFrameDoneReturns.AcqusitionStopped)
                     {
                         Console.WriteLine("Acquisition was stopped.");
-                        // Every non-Good status ends the loop. No later status is waited for.
+                        // Every status other than FrameAcquired ends the loop. No later status is waited for.
                         Acquiring = false;
                     }
-                    else if (FrameStatus == WaitFrameDoneReturns.ErrorAcqAborted)
+                    else if (FrameStatus == WaitFrameDoneReturns.AcqusitionAborted)
                     {
                         Console.WriteLine("Acquisition was aborted.");
                         Acquiring = false;
                     }
-                    else if (FrameStatus == WaitFrameDoneReturns.ErrorCleanupCalled)
+                    else if (FrameStatus == WaitFrameDoneReturns.CleanupCalled)
                     {
                         Console.WriteLine("Cleanup was called, ending acquisition.");
                         Acquiring = false;
@@ -167,7 +167,7 @@ namespace CircAcqConsoleApp
 
             // Stop acquiring - this might have ended because of an error, or because
             // the user hit a key.
-            CirAcq.AbortAcquisition(AcqControlOptions.eFreeRun);
+            CirAcq.AbortAcquisition(AcqControlOptions.Wait);
         }
     }
 }

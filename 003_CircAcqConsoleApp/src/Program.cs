@@ -35,11 +35,11 @@ namespace CircAcqConsoleApp
                 CirBrd2.Open(MyBrdA1 + 1);
 
                 // Get the board buffer size (width, height, and depth in bytes).
-                MyBrdSize = CirBrd1.GetBoardInfo(InquireParams.CoFeatureBuffersize);
+                MyBrdSize = CirBrd1.GetBoardInfo(InquireParams.FrameSize);
 
                 // Set the overwrite methods and the setup options.
-                CirBrd1.SetOverwriteMethod(OverwriteMethod.OverwriteRingBuf);
-                CirBrd2.SetOverwriteMethod(OverwriteMethod.OverwriteRingBuf);
+                CirBrd1.SetOverwriteMethod(OverwriteMethod.Ignore);
+                CirBrd2.SetOverwriteMethod(OverwriteMethod.Ignore);
                 // The two boards get different counter options because they fill one shared set of
                 // buffers.
                 CirBrd1.SetSetupOptions(SetupOptions.DisableLastCounter);
@@ -116,7 +116,7 @@ namespace CircAcqConsoleApp
                     // then wait for the buffers to be completed on the second
                     // board as well.
                     WaitFrameDoneReturns RetVal = CirBrd1.WaitForFrameDone(5000, ref MyBufferInfo);
-                    if (RetVal == WaitFrameDoneReturns.FrameWasAcquired)
+                    if (RetVal == WaitFrameDoneReturns.FrameAcquired)
                     {
                         // get the bitmap now, it is based on the buffer index.
                         Bitmap myBitmap = CirBrd1.GetBufferBitmap(MyBufferInfo.m_BufferNumber);
@@ -124,10 +124,10 @@ namespace CircAcqConsoleApp
                         Console.WriteLine("Pixel[0,1] = {0}", myBitmap.GetPixel(0, 1));
 
                         // Free the buffer on board 1.
-                        CirBrd1.SetBufferStatus(MyBufferInfo.m_BufferNumber, BufferStatus.FreeORLoadBuffer);
+                        CirBrd1.SetBufferStatus(MyBufferInfo.m_BufferNumber, BufferStatus.Available);
                         // Wait for the second frame and free the buffer on board 2.
                         CirBrd2.WaitForFrameDone(5000, ref MyBufferInfo);
-                        CirBrd2.SetBufferStatus(MyBufferInfo.m_BufferNumber, BufferStatus.FreeORLoadBuffer);
+                        CirBrd2.SetBufferStatus(MyBufferInfo.m_BufferNumber, BufferStatus.Available);
                         // This is true only on the pass during which the key was pressed, so only
                         // the last frame from board 1 is saved.
                         if (!Acquiring)
@@ -137,13 +137,13 @@ namespace CircAcqConsoleApp
                             Console.WriteLine("Bitmap saved to temp.png");
                         }
                     }
-                    else if (RetVal == WaitFrameDoneReturns.AcquisitionWasStopped)
+                    else if (RetVal == WaitFrameDoneReturns.AcqusitionStopped)
                     {
                         Console.WriteLine("Acquisition was stopped.");
                         // Any result other than an acquired frame ends the loop.
                         Acquiring = false; // force Acquiring stop.
                     }
-                    else if (RetVal == WaitFrameDoneReturns.AcquisitionWasAborted)
+                    else if (RetVal == WaitFrameDoneReturns.AcqusitionAborted)
                     {
                         Console.WriteLine("Acquisition was aborted.");
                         Acquiring = false; // force Acquiring stop.

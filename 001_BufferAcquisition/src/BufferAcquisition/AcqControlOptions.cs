@@ -6,6 +6,7 @@ namespace BufferAcquisition
 	public enum AcqControlOptions
 	{
 		Wait  = 256,
-		Async = 512
+		Async = 512,
+		ControlCounterUpdate = 1024
 	}
 }

@@ -16,6 +16,8 @@ namespace BufferAcquisition
         OverwriteLimit     = 2,
         SkipMissedFrames   = 4,
         OverwriteBuffer    = 8,
-        UserProvidedBuffers= 16
+        UserProvidedBuffers= 16,
+        DisableFirstCounter= 128,
+        DisableLastCounter = 4096
 	}
 }
