@@ -3,7 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
-using CXPReg;
+using BufferAcquisition;
 
 namespace CXPRegTool
 {
@@ -49,7 +49,7 @@ namespace CXPRegTool
         static private readonly string help_str =  "help";
         static private readonly string assign_str = "=";
 
-        Device m_Device = new Device();
+        CircularAcquisition m_Device = new CircularAcquisition();
 
         public CXPRegTool()
         {
