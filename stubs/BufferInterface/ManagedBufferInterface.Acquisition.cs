@@ -67,22 +67,22 @@ namespace BufferAcquisition
             for (uint i = 0; i < numberOfBuffers; i++)
                 bufs[i] = new IntPtr(first + i * stride);
             m_Owned = owned;
-            UseBuffers(bufs);
+            UseBuffers(bufs, frameSize);
         }
 
         public unsafe void Setup(byte** bufferPtrs, uint numberOfBuffers, uint options)
         {
-            CheckSetup(numberOfBuffers);
+            uint frameSize = CheckSetup(numberOfBuffers);
             IntPtr[] bufs = new IntPtr[numberOfBuffers];
             for (uint i = 0; i < numberOfBuffers; i++)
                 bufs[i] = (IntPtr)bufferPtrs[i];
-            UseBuffers(bufs);
+            UseBuffers(bufs, frameSize);
         }
 
         public void Setup(List<IntPtr> bufferPtrList, uint numberOfBuffers, uint options)
         {
-            CheckSetup(numberOfBuffers);
-            UseBuffers(bufferPtrList.GetRange(0, (int)numberOfBuffers).ToArray());
+            uint frameSize = CheckSetup(numberOfBuffers);
+            UseBuffers(bufferPtrList.GetRange(0, (int)numberOfBuffers).ToArray(), frameSize);
         }
 
         uint CheckSetup(uint numberOfBuffers)
@@ -93,10 +93,10 @@ namespace BufferAcquisition
         }
 
         /// <summary>Buffers start zeroed and available, with the whole set as the sequence.</summary>
-        void UseBuffers(IntPtr[] bufs)
+        void UseBuffers(IntPtr[] bufs, uint frameSize)
         {
             uint n = (uint)bufs.Length;
-            m_FrameSize = GetBoardInfo((uint)InquireParams.FrameSize);
+            m_FrameSize = frameSize;
             m_Lines = m_YSize;
             m_Row = RampRow();
             lock (m_Lock)
