@@ -33,6 +33,8 @@ namespace BufferAcquisition
 		/// is not set up. The SetupOptions setter enforces this.
 		/// </summary>
 		SetupOptions m_Options;
+		/// <summary>Handles that keep the caller's byte arrays pinned from Setup until Cleanup.</summary>
+		List<GCHandle> m_Pinned = new List<GCHandle>();
 		
 		/// <summary>
 		/// Constructor for the AcqusitionEngine, creates the AcquisitionError, SeqManagement,
@@ -157,20 +159,22 @@ namespace BufferAcquisition
 			
 			// create an array of pointers to each buffer.
 			byte*[] ptrs = new byte*[BufPtrList.Count];
-			// Each pointer is taken inside a fixed block that ends at once, so the array is pinned
-			// only for that statement. An empty byte array in the list makes [0] throw
-			// IndexOutOfRangeException.
-			for(int i = 0; i < BufPtrList.Count; i++)
-			{
-				fixed(byte* ptr = &BufPtrList[i][0])
-				{
-					ptrs[i] = ptr;
-				}
-			}
-			
-			// call the managed buffer interface.
 			try
 			{
+				// Each array is pinned by a handle while its fixed block holds it, so it stays at
+				// that address until Cleanup frees the handles. An empty byte array in the list
+				// makes [0] throw IndexOutOfRangeException, and the finally below frees the
+				// handles taken so far.
+				for(int i = 0; i < BufPtrList.Count; i++)
+				{
+					fixed(byte* ptr = &BufPtrList[i][0])
+					{
+						m_Pinned.Add(GCHandle.Alloc(BufPtrList[i], GCHandleType.Pinned));
+						ptrs[i] = ptr;
+					}
+				}
+
+				// call the managed buffer interface.
 				// The pointer table itself is pinned only for the duration of the Setup call.
 				fixed(byte** fixPtrs = ptrs)
 				{
@@ -190,6 +194,11 @@ namespace BufferAcquisition
 			catch (ApplicationException appex)
 			{
 				throw appex;
+			}
+			finally
+			{
+				if (!m_IsSetup)
+					FreePinned();
 			}
 
 		}
@@ -248,12 +257,20 @@ namespace BufferAcquisition
 					m_Board.BufferInterface.Cleanup();
 					m_NumBuffers = 0;
 					m_IsSetup = false;
+					FreePinned();
 				}
 				catch (ApplicationException ex)
 				{
 					throw ex;
 				}
 			}
+		}
+		/// <summary>Frees the handles that pin the caller's byte arrays.</summary>
+		void FreePinned()
+		{
+			foreach (GCHandle pin in m_Pinned)
+				pin.Free();
+			m_Pinned.Clear();
 		}
 		
 		/// <summary>
@@ -557,7 +574,7 @@ namespace BufferAcquisition
 			
 				// For 16-bit frames this path returns a copied 8-bit bitmap that does not depend
 				// on the frame buffer. The other depths return a bitmap that shares the frame
-				// buffer's memory.
+				// buffer's memory when its rows are 4-byte aligned.
 				Bitmap bitmap = new Bitmap((int)xSize, (int)ySize, PixelFormat.Format8bppIndexed);
 
 				Rectangle rect = new Rectangle(0,0,(int)xSize, (int)ySize);
@@ -569,39 +586,40 @@ namespace BufferAcquisition
 					ushort* pFrameBits = (ushort*)((IntPtr)(this.GetBufferPointer(bufferNumber))).ToPointer();
 					byte* pBmpBits = (byte*)bmpData.Scan0.ToPointer();
 
-					// loop unrolled for speed.
-					uint numPix = xSize*ySize;
-					// blockCount is rounded down to a multiple of 8 so the unrolled body never
-					// runs past numPix. For example, a numPix of 1000003 gives 1000000, and the
-					// tail loop below handles the last 3.
-					uint blockCount = numPix - (numPix%8);
-					uint i = 0;
-					// The body advances i seven times and the for step once more, so each pass
-					// handles 8 pixels.
-					for(;i<blockCount;i++)
+					// loop unrolled for speed, one row at a time: GDI+ pads each bitmap row to
+					// its Stride, while the frame's rows follow each other.
+					for(uint y = 0; y < ySize; y++, pFrameBits += xSize, pBmpBits += bmpData.Stride)
 					{
-						// Pixels are written at index i with no row padding, which assumes the
-						// bitmap stride equals xSize. GDI+ pads each row to 4 bytes, so this holds
-						// only when xSize is a multiple of 4.
-						pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
-						i++;
-						pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
-						i++;
-						pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
-						i++;
-						pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
-						i++;
-						pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
-						i++;
-						pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
-						i++;
-						pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
-						i++;
-						pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
-					}
-					for(;i < numPix;++i)
-					{
-						pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+						uint numPix = xSize;
+						// blockCount is rounded down to a multiple of 8 so the unrolled body never
+						// runs past numPix. For example, a numPix of 1000003 gives 1000000, and the
+						// tail loop below handles the last 3.
+						uint blockCount = numPix - (numPix%8);
+						uint i = 0;
+						// The body advances i seven times and the for step once more, so each pass
+						// handles 8 pixels.
+						for(;i<blockCount;i++)
+						{
+							pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+							i++;
+							pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+							i++;
+							pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+							i++;
+							pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+							i++;
+							pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+							i++;
+							pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+							i++;
+							pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+							i++;
+							pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+						}
+						for(;i < numPix;++i)
+						{
+							pBmpBits[i] = (byte)((pFrameBits[i]) >> nshift);
+						}
 					}
 				}
 				// Unlock before touching the palette. Bitmap.Palette cannot be used while the bits
@@ -638,7 +656,24 @@ namespace BufferAcquisition
 			}
 
 			// create the new Bitmap
-			Bitmap retVal = new Bitmap( (int) xSize, (int) ySize, (int) (xSize * bytePerPix), pFormat, this.GetBufferPointer(bufferNumber));
+			Bitmap retVal;
+			uint rowBytes = xSize * bytePerPix;
+			if (rowBytes % 4 == 0)
+				retVal = new Bitmap( (int) xSize, (int) ySize, (int) (xSize * bytePerPix), pFormat, this.GetBufferPointer(bufferNumber));
+			else
+			{
+				// GDI+ needs each row to start on 4 bytes, so a frame whose rows do not is copied
+				// row by row into a bitmap of its own.
+				retVal = new Bitmap((int) xSize, (int) ySize, pFormat);
+				BitmapData bmpData = retVal.LockBits(new Rectangle(0, 0, (int) xSize, (int) ySize), ImageLockMode.WriteOnly, pFormat);
+				unsafe
+				{
+					byte* pFrameBits = (byte*)this.GetBufferPointer(bufferNumber).ToPointer();
+					for (uint y = 0; y < ySize; y++)
+						Buffer.MemoryCopy(pFrameBits + y * rowBytes, (byte*)bmpData.Scan0 + y * bmpData.Stride, rowBytes, rowBytes);
+				}
+				retVal.UnlockBits(bmpData);
+			}
 			// Only the 8bpp case needs a palette. The 24, 32 and 48 bpp formats are not indexed.
 			if (bytePerPix == 1)
 			{

@@ -278,13 +278,13 @@ namespace BufferAcquisition
 			
 			try
 			{
-				// Any failure, whatever its type, is reported as ArgumentException. Callers cannot
-				// tell a bad parameter from a device error.
+				// Any failure, whatever its type, is reported as ArgumentException, with the
+				// board's own exception as its InnerException.
 				return m_bufIn.GetBoardInfo((uint)brdInqVariable);
 			}
-			catch
+			catch (Exception ex)
 			{
-				throw new ArgumentException("The BrdInqVariable parameter is not valid for the board type.");
+				throw new ArgumentException("The BrdInqVariable parameter is not valid for the board type.", ex);
 			}
 		}
 		#endregion

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
+using System.Threading;
 using BufferAcquisition;
 using NUnit.Framework;
 
@@ -89,14 +93,42 @@ namespace BufferAcquisitionTests
         }
 
         [Test]
+        public void TestUserBuffersStayPinned()
+        {
+            List<byte[]> buffers = null;
+            BufferInfo info = new BufferInfo();
+            m_Cir.Open(0);
+            m_Cir.SetAcqFrameSize(16, 4);
+            // Set up on a thread of its own, so no stale stack word pins the arrays in the GC.
+            Thread setup = new Thread(() => m_Cir.Setup(buffers = new List<byte[]> { new byte[64], new byte[64] }, 2));
+            setup.Start();
+            setup.Join();
+            GC.Collect();
+            m_Cir.StartAcquisition();
+            m_Cir.WaitForFrameDone(3000, ref info);
+            m_Cir.StopAcquisition();
+            Assert.AreEqual(15, buffers[(int)info.m_BufferNumber][63]);
+        }
+
+        [Test]
         public void TestBitmapOfTwoBytePixels()
         {
             m_Cir.Open(0, "sim-256x256-12bit.r64");
+            m_Cir.SetAcqFrameSize(250, 16);
             AcquireFrame();
-            System.Drawing.Bitmap bitmap = m_Cir.GetBufferBitmap(0);
+            Bitmap bitmap = m_Cir.GetBufferBitmap(0);
             Assert.AreEqual(PixelFormat.Format8bppIndexed, bitmap.PixelFormat);
-            foreach (int x in new[] { 0, 17, 255 })
+            foreach (int x in new[] { 0, 17, 249 })
                 Assert.AreEqual(x >> 4, bitmap.GetPixel(x, 9).R);
+        }
+
+        [Test]
+        public void TestBitmapOfThreeBytePixels()
+        {
+            File.WriteAllText("rgb.r64", "XSize=5\nYSize=2\nFormat=1\nBitsPerPix=24\nBytesPerPix=3\nLUT=0\nAqTimeout=9");
+            m_Cir.Open(0, "rgb.r64");
+            AcquireFrame();
+            Assert.AreEqual(Color.FromArgb(14, 13, 12), m_Cir.GetBufferBitmap(0).GetPixel(4, 1));
         }
 
         [Test]

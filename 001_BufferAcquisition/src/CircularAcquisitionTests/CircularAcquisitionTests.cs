@@ -51,8 +51,7 @@ namespace CircularAcquisitionTests
         [Test()]
         public void TestSetupTwoParams()
         {
-            // The fixture setup opens the board without calling Setup, so here the board must
-            // report that it is not set up.
+            Cir.Cleanup();
             Assert.IsFalse(Cir.IsBoardSetup());
 
             Cir.SetSetupOptions(SetupOptions.Default);
@@ -508,10 +507,8 @@ namespace CircularAcquisitionTests
                 Assert.IsTrue(bData.m_FrameCount == (i + 1));
                 Assert.IsTrue(bData.m_NumLinesAcquired == FrameHeight);
                 Assert.IsTrue(bData.m_BufData != IntPtr.Zero);
-                // Timestamp fields are checked as nonzero only. m_Hour is 0 for a frame captured
-                // in the midnight hour, so this check depends on the time of day.
                 Assert.IsTrue(bData.m_TimeStamp.m_HighResCount != 0);
-                Assert.IsTrue(bData.m_TimeStamp.m_Hour != 0);
+                Assert.IsTrue(bData.m_TimeStamp.m_Hour < 24);
                 Assert.IsTrue(bData.m_TimeStamp.m_uSec != 0);
                 Assert.IsTrue(bData.m_TimeStamp.m_TotalSec != 0.0);
             }
@@ -531,7 +528,7 @@ namespace CircularAcquisitionTests
                 Assert.IsTrue(bData.m_NumLinesAcquired == FrameHeight);
                 Assert.IsTrue(bData.m_BufData != IntPtr.Zero);
                 Assert.IsTrue(bData.m_TimeStamp.m_HighResCount != 0);
-                Assert.IsTrue(bData.m_TimeStamp.m_Hour != 0);
+                Assert.IsTrue(bData.m_TimeStamp.m_Hour < 24);
                 Assert.IsTrue(bData.m_TimeStamp.m_uSec != 0);
                 Assert.IsTrue(bData.m_TimeStamp.m_TotalSec != 0.0);
             }

@@ -705,9 +705,7 @@ namespace SequenceAcquisitionTests
 
                 // check time stamp.
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_HighResCount != 0);
-                // Only non-zero values are required. The hour check assumes the capture does not
-                // run during hour 0.
-                Assert.IsTrue(bufferInfo.m_TimeStamp.m_Hour != 0);
+                Assert.IsTrue(bufferInfo.m_TimeStamp.m_Hour < 24);
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_uSec != 0);
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_TotalSec != 0);
             }
@@ -737,7 +735,7 @@ namespace SequenceAcquisitionTests
 
                 // check time stamp.
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_HighResCount != 0);
-                Assert.IsTrue(bufferInfo.m_TimeStamp.m_Hour != 0);
+                Assert.IsTrue(bufferInfo.m_TimeStamp.m_Hour < 24);
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_uSec != 0);
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_TotalSec != 0);
             }
@@ -1035,7 +1033,7 @@ namespace SequenceAcquisitionTests
 
                 // check time stamp.
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_HighResCount != 0);
-                Assert.IsTrue(bufferInfo.m_TimeStamp.m_Hour != 0);
+                Assert.IsTrue(bufferInfo.m_TimeStamp.m_Hour < 24);
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_uSec != 0);
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_TotalSec != 0);
             }
@@ -1089,7 +1087,7 @@ namespace SequenceAcquisitionTests
 
                 // check time stamp.
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_HighResCount != 0);
-                Assert.IsTrue(bufferInfo.m_TimeStamp.m_Hour != 0);
+                Assert.IsTrue(bufferInfo.m_TimeStamp.m_Hour < 24);
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_uSec != 0);
                 Assert.IsTrue(bufferInfo.m_TimeStamp.m_TotalSec != 0);
             }
@@ -2192,6 +2190,7 @@ namespace SequenceAcquisitionTests
                             throw new BadImageFormatException("Campare Failure: Expected = " + grayVal + " Actual is red = " + c.R + " green = " + c.G + " blud = " + c.B);
                     }
                 }
+                data.Dispose();
             }
 
             // Cleanup

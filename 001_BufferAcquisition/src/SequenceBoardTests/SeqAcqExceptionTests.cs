@@ -222,11 +222,9 @@ namespace SequenceBoardTests
         [Test, ExpectedException(typeof(InvalidOperationException))]
         public void TestStopAcqNotSetup()
         {
-            // The test name refers to stopping, but the call made is StartAcquisition on a board
-            // that is not set up.
             SequenceAcquisition seqAcq = new SequenceAcquisition();
             seqAcq.Open(BoardNumber);
-            seqAcq.StartAcquisition(AcqControlOptions.Wait);
+            seqAcq.StopAcquisition(AcqControlOptions.Wait);
         }
 
         /// <summary>
