@@ -65,7 +65,7 @@ namespace CXPRegTool
 
             // An empty command falls through to help rather than to the "No arguments" error
             // below.
-            if (command.Length == 0 || command == help_str)
+            if (command.Length == 0 || command.Trim().ToLower() == help_str)
             {
                 Console.Write(help_text);
                 return ParserResult.Success_Continue;
@@ -103,12 +103,19 @@ namespace CXPRegTool
                 return ParserResult.Failure_Continue;
             }
 
+            // A malformed address is rejected here instead of quietly becoming address 0.
+            else if (command_tokens.Length >= 2 && !IsNumeric(command_tokens[1]))
+            {
+                Console.Error.WriteLine("The \"reg\" command requires a numeric register address.");
+                return ParserResult.Failure_Continue;
+            }
+
             // Does the expression look like a write operation?
             else if (command_tokens.Length >= 3 && command_tokens[2] == assign_str)
             {
-                // The address is parsed before the value count is checked. A bad address is
-                // reported and becomes 0, or uint.MaxValue on overflow, and the operation still
-                // runs with that value.
+                // The address is parsed before the value count is checked. An address that
+                // overflows is reported and becomes uint.MaxValue, and the operation still runs
+                // with that value.
                 return ParseRegWrite(ParseNumeric(command_tokens[1]), command_tokens);
             }
 
@@ -264,8 +271,9 @@ namespace CXPRegTool
                     }
 
                     // Parsing as 16 bits and casting keeps only the low byte. For example, "x1ff"
-                    // (0x01FF) stores 0xFF.
-                    values.Add((byte)Convert.ToUInt16(command_redux, 16));
+                    // (0x01FF) stores 0xFF. More than 16 bits is a parse error.
+                    try   { values.Add((byte)Convert.ToUInt16(command_redux, 16)); }
+                    catch { Console.Error.WriteLine("Register write operation failed to parse the token \"{0}\".", command_val); return ParserResult.Failure_Continue; }
                 }
                 // 32-bit unsigned integer, which will be interpreted as a buffer of bytes.
                 else if (IsNumeric(command_val))

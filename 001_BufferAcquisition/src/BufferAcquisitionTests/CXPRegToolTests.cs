@@ -15,7 +15,7 @@ namespace BufferAcquisitionTests
             start.RedirectStandardInput = start.RedirectStandardOutput = start.RedirectStandardError = true;
             using (Process tool = Process.Start(start))
             {
-                tool.StandardInput.Write("reg 0x20 = \"Text data\"\nreg 0x20 9\nreg 0xFFFF = 1\nexit\n");
+                tool.StandardInput.Write("reg 0x20 = \"Text data\"\nreg 0x20 9\nreg 0xFFFF = 1\nreg 4 = x12345\nreg zz = 5\nreg 0\nexit\n");
                 tool.StandardInput.Close();
                 string output = tool.StandardOutput.ReadToEnd();
                 string errors = tool.StandardError.ReadToEnd();
@@ -25,6 +25,8 @@ namespace BufferAcquisitionTests
                 StringAssert.Contains("\x12\x34\x56\x78\n", output);
                 StringAssert.Contains("Text data\n", output);
                 StringAssert.Contains("Failed to write data to the register.", errors);
+                StringAssert.Contains("parse the token \"x12345\"", errors);
+                StringAssert.Contains("reg 0x00000000 = 0x00000000", output);
             }
         }
     }
