@@ -8,7 +8,10 @@ namespace SimpleCom
         [STAThread]
         static void Main()
         {
-            Application.Run(new SimpleComUI());
+            SimpleComUI window = new SimpleComUI();
+            // The window closes itself at start when there is no port to use.
+            if (!window.IsDisposed)
+                Application.Run(window);
         }
     }
 }

@@ -99,6 +99,7 @@ public class SimpleComUI : Form {
 				"SimpleCom Initialization Error");
 			Close();
 			Application.Exit();
+			return;
 		}
 
 		/* Init the CL port and populate the GUI stuff
@@ -293,9 +294,9 @@ public class SimpleComUI : Form {
 		/* Run on the UI thread if needed.
 		 */
 		if (comListBox.InvokeRequired) {
-			// Invoke blocks the read thread until the UI thread has appended the text, so chunks
-			// are added in the order they arrived.
-			comListBox.Invoke(
+			// BeginInvoke queues the text without waiting, so the read thread never blocks on a
+			// UI thread that is waiting for it to end; chunks are added in the order they arrived.
+			comListBox.BeginInvoke(
 				(MethodInvoker)delegate { comListAppend(text); });
 			return;
 		}
@@ -325,11 +326,14 @@ public class SimpleComUI : Form {
 			comListBox.Items[comListBox.Items.Count - 1] += text.Substring(sindex, eindex - sindex);
 			comListBox.Items.Add("");
 		}
-		comListBox.SelectedIndex = comListBox.Items.Count - 1;
+		// Scrolls to the newest line without selecting it, since a selection copies its line
+		// over whatever is being typed in the compose box.
+		comListBox.TopIndex = comListBox.Items.Count - 1;
 	}
 
 	private void formClosing(object sender, FormClosingEventArgs e) {
 		readThreadStop();
+		m_clserial.SerialClose();
 	}
 
 	private void serialPortDropDown_SelectionChanged(object sender, EventArgs e) {

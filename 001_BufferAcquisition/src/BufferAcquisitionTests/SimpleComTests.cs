@@ -26,6 +26,10 @@ namespace BufferAcquisitionTests
                 ports.DropDownItems[port].PerformClick();
                 compose.Text = text;
                 Field<Button>(window, "sendButton").PerformClick();
+                compose.Text = "draft";
+                // The echo comes in while the same port is chosen again.
+                Thread.Sleep(100);
+                ports.DropDownItems[port].PerformClick();
                 // The window shows what it sent, then the port's echo of it.
                 for (int i = 0; i < 100 && list.Items.Cast<string>().Count(line => line == text) < 2; i++)
                 {
@@ -33,6 +37,7 @@ namespace BufferAcquisitionTests
                     Thread.Sleep(20);
                 }
                 Assert.AreEqual(2, list.Items.Cast<string>().Count(line => line == text));
+                Assert.AreEqual("draft", compose.Text);
                 Field<ToolStripButton>(window, "clearListButton").PerformClick();
             }
             StringAssert.EndsWith("Blade Format serial", ports.Text);
