@@ -83,11 +83,11 @@ namespace CircAcqConsoleApp
                 // Cleanup and close
                 ///////////////////////////////////////////////////
 
-                // cleanup driver resources
-                CirAcq.Cleanup();
+                // cleanup driver resources (the object is null when its constructor threw)
+                CirAcq?.Cleanup();
 
                 // close the circular acquisition object
-                CirAcq.Close();
+                CirAcq?.Close();
             }
         }
 
