@@ -56,6 +56,7 @@ namespace SelsaTro.DisplaySurface
 				m_Image = value;
 				UpdatePalette();
 				UpdateScaleFactor();
+				this.Invalidate();
 			}
 			get
 			{
@@ -101,6 +102,8 @@ namespace SelsaTro.DisplaySurface
 				// -200 shifts the image by 50 source pixels.
 				transform.Translate(this.AutoScrollPosition.X / m_Zoom, this.AutoScrollPosition.Y / m_Zoom);
 				e.Graphics.Transform = transform;
+				// The Graphics keeps a copy of the matrix, so this one is released at once.
+				transform.Dispose();
 				// Source and destination are both the image's pixel size, so only the transform
 				// sets the zoom.
 				e.Graphics.DrawImage(m_Image,new Rectangle(0,0,m_Image.Width, m_Image.Height), 0, 0, m_Image.Width, m_Image.Height, GraphicsUnit.Pixel);

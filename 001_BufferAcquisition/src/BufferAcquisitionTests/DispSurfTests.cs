@@ -29,6 +29,11 @@ namespace BufferAcquisitionTests
             Assert.AreEqual(new Size(512, 200), display.AutoScrollMinSize);
             Click(display, "Zoom", "5%");
             Assert.AreEqual(new Size(13, 5), display.AutoScrollMinSize);
+            bool redrawn = false;
+            display.CreateControl();
+            display.Invalidated += (sender, e) => redrawn = true;
+            display.Image = new Bitmap(256, 100, PixelFormat.Format8bppIndexed);
+            Assert.IsTrue(redrawn, "a new image of the same size is drawn");
         }
 
         [Test]
