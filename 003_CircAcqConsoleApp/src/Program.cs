@@ -88,11 +88,11 @@ namespace CircAcqConsoleApp
             }
             finally
             {
-                  // Release resoruces.
-                  CirBrd1.Cleanup();
-                  CirBrd2.Cleanup();
-                  CirBrd1.Close();
-                  CirBrd2.Close();
+                  // Release resoruces. A board object is null when its constructor threw.
+                  CirBrd1?.Cleanup();
+                  CirBrd2?.Cleanup();
+                  CirBrd1?.Close();
+                  CirBrd2?.Close();
             }
         }
 
@@ -119,17 +119,24 @@ namespace CircAcqConsoleApp
                     if (RetVal == WaitFrameDoneReturns.FrameAcquired)
                     {
                         // get the bitmap now, it is based on the buffer index.
-                        Bitmap myBitmap = CirBrd1.GetBufferBitmap(MyBufferInfo.m_BufferNumber);
+                        // A copy, so the frame saved below stays whole after its buffer is freed.
+                        Bitmap myBitmap = (Bitmap)CirBrd1.GetBufferBitmap(MyBufferInfo.m_BufferNumber).Clone();
                         Console.WriteLine("Pixel[0,0] = {0}", myBitmap.GetPixel(0, 0));
                         Console.WriteLine("Pixel[0,1] = {0}", myBitmap.GetPixel(0, 1));
 
                         // Free the buffer on board 1.
                         CirBrd1.SetBufferStatus(MyBufferInfo.m_BufferNumber, BufferStatus.Available);
                         // Wait for the second frame and free the buffer on board 2.
-                        CirBrd2.WaitForFrameDone(5000, ref MyBufferInfo);
-                        CirBrd2.SetBufferStatus(MyBufferInfo.m_BufferNumber, BufferStatus.Available);
-                        // This is true only on the pass during which the key was pressed, so only
-                        // the last frame from board 1 is saved.
+                        RetVal = CirBrd2.WaitForFrameDone(5000, ref MyBufferInfo);
+                        if (RetVal == WaitFrameDoneReturns.FrameAcquired)
+                            CirBrd2.SetBufferStatus(MyBufferInfo.m_BufferNumber, BufferStatus.Available);
+                        else
+                        {
+                            Console.WriteLine("Board 2 returned {0} from WaitForFrameDone.", RetVal);
+                            Acquiring = false; // force Acquiring stop.
+                        }
+                        // This is true only on the pass during which the key was pressed or board 2
+                        // failed, so only the last frame from board 1 is saved.
                         if (!Acquiring)
                         {
                             // Save Bitmap for debug
