@@ -659,7 +659,7 @@ namespace BufferAcquisition
 			Bitmap retVal;
 			uint rowBytes = xSize * bytePerPix;
 			if (rowBytes % 4 == 0)
-				retVal = new Bitmap( (int) xSize, (int) ySize, (int) (xSize * bytePerPix), pFormat, this.GetBufferPointer(bufferNumber));
+				retVal = new Bitmap( (int) xSize, (int) ySize, (int) rowBytes, pFormat, this.GetBufferPointer(bufferNumber));
 			else
 			{
 				// GDI+ needs each row to start on 4 bytes, so a frame whose rows do not is copied
