@@ -41,19 +41,17 @@ namespace BufferAcquisition
 		/// documentation.</returns>
 		public uint WaitForError()
 		{
-			uint retVal = 0;
 			m_Board.AcqEngine.CheckBrdOpenAndSetup();
 			try
 			{
 				// This blocks until an error is raised or the acquisition completes. A return
 				// value of 0 means no error occurred.
-				retVal = m_Board.BufferInterface.WaitForError();
+				return m_Board.BufferInterface.WaitForError();
 			}
 			catch (ApplicationException ex)
 			{
 				throw ex;
 			}
-			return retVal;
 		}
 		/// <summary>
 		/// <p>Retrieves a specific error out of the error queue.</p>

@@ -583,7 +583,7 @@ namespace BufferAcquisition
 				unsafe
 				{
 					// access the bits of the frame buffer and the bitmap.
-					ushort* pFrameBits = (ushort*)((IntPtr)(this.GetBufferPointer(bufferNumber))).ToPointer();
+					ushort* pFrameBits = (ushort*)this.GetBufferPointer(bufferNumber).ToPointer();
 					byte* pBmpBits = (byte*)bmpData.Scan0.ToPointer();
 
 					// loop unrolled for speed, one row at a time: GDI+ pads each bitmap row to
@@ -745,14 +745,11 @@ namespace BufferAcquisition
 			
 			try
 			{
-				uint frameDoneRetVal;
-				ManBufferInfo mbufInfo;
-
 				// get the buffer info and the frame done return value.
-				mbufInfo = new ManBufferInfo();
+				ManBufferInfo mbufInfo = new ManBufferInfo();
 				// The native result is copied field by field into the public BufferInfo, because
 				// ManBufferInfo is an interface type that is not exposed to callers.
-				frameDoneRetVal = m_Board.BufferInterface.WaitForFrameDone(timeout, mbufInfo);
+				uint frameDoneRetVal = m_Board.BufferInterface.WaitForFrameDone(timeout, mbufInfo);
 				// The caller's bufferInfo is filled in even when the return code is unknown,
 				// because the copy happens before the exception below is thrown.
 				bufferInfo.m_BufData = mbufInfo.m_BufData;
@@ -768,22 +765,22 @@ namespace BufferAcquisition
 				bufferInfo.m_TimeStamp.m_uSec = mbufInfo.m_TimeStamp.m_uSec;
 
 				// check the return value to determine which value to return.
-				if (frameDoneRetVal == 0)
+				if (frameDoneRetVal == (uint)WaitFrameDoneReturns.FrameAcquired)
 				{
 					return WaitFrameDoneReturns.FrameAcquired;
 				}
-				else if (frameDoneRetVal == 0x10009 ||
+				else if (frameDoneRetVal == (uint)WaitFrameDoneReturns.AcqusitionAborted ||
 						 frameDoneRetVal == 0x10005)
 				{
 					return WaitFrameDoneReturns.AcqusitionAborted;
 				}
-				else if (frameDoneRetVal == 0x10008 ||
+				else if (frameDoneRetVal == (uint)WaitFrameDoneReturns.AcqusitionStopped ||
 						 frameDoneRetVal == 0x10004)
 				{
 					return WaitFrameDoneReturns.AcqusitionStopped;
 				}
 				else if (frameDoneRetVal == 0x10007 ||
-						 frameDoneRetVal == 0x1000A)
+						 frameDoneRetVal == (uint)WaitFrameDoneReturns.CleanupCalled)
 				{
 					return WaitFrameDoneReturns.CleanupCalled;
 				}
@@ -828,8 +825,7 @@ namespace BufferAcquisition
 			}
 			try
 			{
-				ManBufferInfo mbufInfo;
-				mbufInfo = new ManBufferInfo();
+				ManBufferInfo mbufInfo = new ManBufferInfo();
 				// The native call fills mbufInfo in place, so it must be constructed before the
 				// call.
 				m_Board.BufferInterface.GetBufferInfo(bufferNumber, mbufInfo);
@@ -1015,16 +1011,16 @@ namespace BufferAcquisition
 		/// function call will override the camera file for pin 2 only and pin 1 will be set to what is in the
 		/// camera file.
 		/// </summary>
-		/// <param name="GPOut">GPOUT value to pass to the BFuerInterface</param>
+		/// <param name="GPOut">GPOUT value to pass to the BufferInterface</param>
 		/// <param name="Val">See BufferInterface API Reference Manual for more information</param>
-		public void SetGPOut(uint GP0ut, uint Val)
+		public void SetGPOut(uint GPOut, uint Val)
 		{
 			// throws exception if board is not open.
 			if (!m_Board.IsBoardOpen)
 			{
 				throw new InvalidOperationException("Board is not open. Please call the Open method before calling this method.");
 			}
-			m_Board.BufferInterface.SetGPOut(GP0ut, Val);
+			m_Board.BufferInterface.SetGPOut(GPOut, Val);
 		}
 		/// <summary>
 		/// Get the status of the general purpose input.
@@ -1083,22 +1079,22 @@ namespace BufferAcquisition
 		{
 			get {return m_NumBuffers;}
 		}
-		/// <summary>AcquisitionError object for the felony to handle acquisition errors</summary>
+		/// <summary>AcquisitionError object that handles acquisition errors</summary>
 		internal AcquisitionError AcquisitionError
 		{
 			get {return m_AcqError;}
 		}
-		/// <summary>SeqManagement object for the felony to handle sequence acquisition/processing</summary>
+		/// <summary>SeqManagement object that handles sequence acquisition/processing</summary>
 		internal SeqManagement SeqManagment
 		{
 			get {return m_SeqMgnt;}
 		}
-		/// <summary>CirManagement object for the felony to handle circular acquisition/processing</summary>
+		/// <summary>CirManagement object that handles circular acquisition/processing</summary>
 		internal CirManagement CirManagment
 		{
 			get {return m_CirMgnt;}
 		}
-		/// <summary>AcqTrigger object for the felony to handle acquisition triggers</summary>
+		/// <summary>AcqTrigger object that handles acquisition triggers</summary>
 		internal AcqTrigger AcqTrigger
 		{
 			get {return m_Trigger;}

@@ -208,9 +208,9 @@ namespace BufferAcquisition
             }
         }                     
 
-        public void SetGPOut(uint GP0ut, uint Val)
+        public void SetGPOut(uint GPOut, uint Val)
         {
-            m_Board.AcqEngine.SetGPOut(GP0ut, Val);
+            m_Board.AcqEngine.SetGPOut(GPOut, Val);
         }
 
         public uint GetGPIn(uint GPIn)

@@ -3,8 +3,6 @@ namespace BufferAcquisition
     using System;
     using System.Collections.Generic;
 
-    using BufferAcquisition;
-
     /// <summary>
     /// This class will have all the circularbuffers related management
     /// </summary>

@@ -4,8 +4,6 @@ namespace BufferAcquisition
     using System.Linq;
     using System.IO;
 
-    using BufferAcquisition;
-
     /// <summary>
     /// A class which provides methods to write and read buffer images to and from a 
     /// file. It gives options to write in varying formats such as as raw,tiff uncompressed

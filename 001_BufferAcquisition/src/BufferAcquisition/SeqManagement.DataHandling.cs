@@ -2,8 +2,6 @@ namespace BufferAcquisition
 {
     using System;
 
-    using BufferAcquisition;
-
     /// <summary>
     /// This class will have all the sequence related management
     /// </summary>
@@ -46,7 +44,7 @@ namespace BufferAcquisition
         {
             // Numbering is zero-based: a return of 0 means the first frame has been acquired.
             m_Board.AcqEngine.CheckBrdOpenAndSetup();
-            return (m_Board.BufferInterface.GetCurrentFrameAcquired());
+            return m_Board.BufferInterface.GetCurrentFrameAcquired();
         }
 
         #endregion Data handling methods
