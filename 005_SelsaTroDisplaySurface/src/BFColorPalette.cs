@@ -1,4 +1,3 @@
-using SelsaTro.DisplaySurface;
 using System.Drawing;
 using System.Drawing.Imaging;
 
@@ -55,7 +54,7 @@ namespace SelsaTro.DisplaySurface
 
             for (index = 0; index < 256; index++)
             {
-                section = (int)(index / 64);
+                section = index / 64;
                 // Within each 64-entry section rem steps by 4 from 0 to 252; index 100 is section
                 // 1, rem 144, giving (0, 255, 111).
                 int rem = 256 * (index % 64) / 64;

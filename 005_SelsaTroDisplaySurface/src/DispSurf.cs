@@ -1,4 +1,3 @@
-using SelsaTro.DisplaySurface;
 using System;
 using System.Windows.Forms;
 using System.Drawing;
@@ -33,7 +32,7 @@ namespace SelsaTro.DisplaySurface
 			{
 				// The scroll area is the zoomed image size rounded to the nearest pixel; 100x75 at
 				// 25% gives 25x19.
-				this.AutoScrollMinSize = new System.Drawing.Size((int)((float)(m_Image.Width) * m_Zoom + 0.5F), (int)((float)(m_Image.Height) * m_Zoom + 0.5F));
+				this.AutoScrollMinSize = new System.Drawing.Size((int)(m_Image.Width * m_Zoom + 0.5F), (int)(m_Image.Height * m_Zoom + 0.5F));
 			}
 		}
 		private void UpdatePalette()
@@ -115,7 +114,7 @@ namespace SelsaTro.DisplaySurface
 		{
 			// Percent becomes a factor, so 800 gives 8.0. Going through Zoom resizes the scroll
 			// area and repaints.
-			Zoom = 0.01F * (float)m_ZoomValue;
+			Zoom = 0.01F * m_ZoomValue;
 		}
 
 		private void BFDisplay_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
