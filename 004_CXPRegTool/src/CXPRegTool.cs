@@ -324,8 +324,6 @@ namespace CXPRegTool
 
         bool IsNumeric(string str_val)
         {
-            str_val.Trim();
-
             if (str_val.Length > 2)
             {
                 // Each pattern matches a character that is not allowed, so a match means the
@@ -353,8 +351,6 @@ namespace CXPRegTool
         /// </summary>
         uint ParseNumeric(string str_val)
         {
-            str_val.Trim();
-
             try
             {
                 if (str_val.StartsWith("0b")) return Convert.ToUInt32(str_val.Substring(2), 2);
