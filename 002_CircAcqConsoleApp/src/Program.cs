@@ -108,8 +108,7 @@ namespace CircAcqConsoleApp
         /// </summary>
         private static void WaitForFrameThread()
         {
-            BufferAcquisition.WaitFrameDoneReturns FrameStatus;
-            BufferAcquisition.BufferInfo BuffInfo = new BufferInfo();
+            BufferInfo BuffInfo = new BufferInfo();
 
             // Wait in a loop for a key to be pressed. Acquisition stops when a key stroke
             // is detected.
@@ -121,7 +120,7 @@ namespace CircAcqConsoleApp
                 try
                 {
                     // Wait up to 5 seconds for the frame to complete
-                    FrameStatus = CirAcq.WaitForFrameDone(5000, ref BuffInfo);
+                    WaitFrameDoneReturns FrameStatus = CirAcq.WaitForFrameDone(5000, ref BuffInfo);
 
                     if (FrameStatus == WaitFrameDoneReturns.FrameAcquired)
                     {

@@ -21,7 +21,6 @@ namespace CircAcqConsoleApp
             // Board numbers to open one camera.
             uint MyBrdA1 = 0;               
             uint MyBufs = 10;
-            uint MyBrdSize = 0;
             try
             {
                 // Create two instances of the CircularAcquisition class.
@@ -35,7 +34,7 @@ namespace CircAcqConsoleApp
                 CirBrd2.Open(MyBrdA1 + 1);
 
                 // Get the board buffer size (width, height, and depth in bytes).
-                MyBrdSize = CirBrd1.GetBoardInfo(InquireParams.FrameSize);
+                uint MyBrdSize = CirBrd1.GetBoardInfo(InquireParams.FrameSize);
 
                 // Set the overwrite methods and the setup options.
                 CirBrd1.SetOverwriteMethod(OverwriteMethod.Ignore);
