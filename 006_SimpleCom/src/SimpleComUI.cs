@@ -45,7 +45,7 @@ public class SimpleComUI : Form {
 	private ToolStripButton clearListButton;
 	private ToolStripDropDownButton sendSpecialDropDown;
 	private ToolStripMenuItem nullToolStripMenuItem;
-	private ToolStripMenuItem toolStripMenuItem2;
+	private ToolStripMenuItem startOfHeaderToolStripMenuItem;
 	private ToolStripMenuItem startOfTextToolStripMenuItem;
 	private ToolStripMenuItem endOfTextToolStripMenuItem;
 	private ToolStripMenuItem endOfTransmissionToolStripMenuItem;
@@ -459,7 +459,7 @@ public class SimpleComUI : Form {
 		this.clearListButton = new System.Windows.Forms.ToolStripButton();
 		this.sendSpecialDropDown = new System.Windows.Forms.ToolStripDropDownButton();
 		this.nullToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-		this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+		this.startOfHeaderToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 		this.startOfTextToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 		this.endOfTextToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 		this.endOfTransmissionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -550,7 +550,7 @@ public class SimpleComUI : Form {
 		this.sendSpecialDropDown.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 		this.sendSpecialDropDown.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.nullToolStripMenuItem,
-            this.toolStripMenuItem2,
+            this.startOfHeaderToolStripMenuItem,
             this.startOfTextToolStripMenuItem,
             this.endOfTextToolStripMenuItem,
             this.endOfTransmissionToolStripMenuItem,
@@ -595,12 +595,12 @@ public class SimpleComUI : Form {
 		this.nullToolStripMenuItem.Text = "00 Null";
 		this.nullToolStripMenuItem.Click += new System.EventHandler(this.sendSpecialCharacter_toolStripMenuItem);
 		// 
-		// toolStripMenuItem2
+		// startOfHeaderToolStripMenuItem
 		// 
-		this.toolStripMenuItem2.Name = "toolStripMenuItem2";
-		this.toolStripMenuItem2.Size = new System.Drawing.Size(239, 22);
-		this.toolStripMenuItem2.Text = "01 Start of Header";
-		this.toolStripMenuItem2.Click += new System.EventHandler(this.sendSpecialCharacter_toolStripMenuItem);
+		this.startOfHeaderToolStripMenuItem.Name = "startOfHeaderToolStripMenuItem";
+		this.startOfHeaderToolStripMenuItem.Size = new System.Drawing.Size(239, 22);
+		this.startOfHeaderToolStripMenuItem.Text = "01 Start of Header";
+		this.startOfHeaderToolStripMenuItem.Click += new System.EventHandler(this.sendSpecialCharacter_toolStripMenuItem);
 		// 
 		// startOfTextToolStripMenuItem
 		// 
