@@ -38,7 +38,7 @@ namespace CircularAcquisitionTests
             }
 
             [TearDown()]
-            public void OnTimeTearDown()
+            public void OneTimeTearDown()
             {
                 // The camera file is unloaded before Close, the reverse of the load order.
                 Cir.UnloadCameraFile();
@@ -275,7 +275,7 @@ namespace CircularAcquisitionTests
             Cir.Cleanup();
 
             Cir.SetSetupOptions(SetupOptions.Default);
-            Cir.Setup(NumBuffers, 4096);
+            Cir.Setup(NumBuffers, Alignment);
 
             Cir.StartAcquisition(AcqControlOptions.Wait);
             Thread.Sleep(100);
@@ -300,7 +300,7 @@ namespace CircularAcquisitionTests
             Cir.Cleanup();
 
             Cir.SetSetupOptions(SetupOptions.Default);
-            Cir.Setup(NumBuffers, 4096);
+            Cir.Setup(NumBuffers, Alignment);
 
             Cir.StartAcquisition(AcqControlOptions.Wait);
             Thread.Sleep(100);
@@ -326,7 +326,7 @@ namespace CircularAcquisitionTests
             Cir.Cleanup();
 
             Cir.SetSetupOptions(SetupOptions.Default);
-            Cir.Setup(NumBuffers, 4096);
+            Cir.Setup(NumBuffers, Alignment);
 
             Cir.StartAcquisition(AcqControlOptions.Wait);
             Thread.Sleep(10);
@@ -354,7 +354,7 @@ namespace CircularAcquisitionTests
             Cir.Cleanup();
 
             Cir.SetSetupOptions(SetupOptions.Default);
-            Cir.Setup(NumBuffers, 4096);
+            Cir.Setup(NumBuffers, Alignment);
 
             Cir.StartAcquisition(AcqControlOptions.Wait);
             Thread.Sleep(10);
@@ -517,7 +517,7 @@ namespace CircularAcquisitionTests
             Cir.Cleanup();
 
             Cir.SetSetupOptions(SetupOptions.Default);
-            Cir.Setup(NumBuffers, 4096);
+            Cir.Setup(NumBuffers, Alignment);
 
             Cir.StartAcquisition(AcqControlOptions.Async);
             for (uint i = 0; i < NumBuffers; i++)

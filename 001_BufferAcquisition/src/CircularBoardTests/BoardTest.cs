@@ -1,7 +1,6 @@
 using System;
 using BufferAcquisition;
 using NUnit.Framework;
-using System.Runtime.ConstrainedExecution;
 using System.Threading;
 using TestSupportClasses;
 namespace CircularBoardTests
@@ -113,7 +112,7 @@ namespace CircularBoardTests
             BufferedAcquisition dcheck = new CircularAcquisition();           
             dcheck.Open(BoardNumber, "cls211-256x256-E1.r64");
             dcheck.SetSetupOptions(SetupOptions.Default);
-            dcheck.Setup(10);
+            dcheck.Setup(TestParameters.NumBuffers);
             dcheck.StartAcquisition(AcqControlOptions.Wait);
             // Gives the acquisition time to fill buffers before the frame data is checked against
             // the expected pattern.

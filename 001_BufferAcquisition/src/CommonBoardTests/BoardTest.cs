@@ -32,7 +32,7 @@ namespace CommonBoardTests
             // behaviour.
             BufferedAcquisition []bufArr = {new SequenceAcquisition(),new CircularAcquisition()};
 
-            for (uint i = 0; i < (uint) bufArr.Length; i++)
+            for (uint i = 0; i < bufArr.Length; i++)
             {
                 bufArr[i].Open(BoardNumber);
                 Assert.IsTrue(bufArr[i].IsBoardOpen());
@@ -50,13 +50,13 @@ namespace CommonBoardTests
         {
             BufferedAcquisition[] bufArr = { new SequenceAcquisition(), new CircularAcquisition() };
 
-            for (uint i = 0; i < (uint)bufArr.Length; i++)
+            for (uint i = 0; i < bufArr.Length; i++)
             {
                 // If Open does not throw, the test still passes; only the message is checked when
                 // it does.
                 try
                 {
-                    bufArr[i].Open((uint)1000);
+                    bufArr[i].Open(1000);
                 }
                 catch (ArgumentException ex)
                 {
@@ -72,7 +72,7 @@ namespace CommonBoardTests
         {
             BufferedAcquisition[] bufArr = { new SequenceAcquisition(), new CircularAcquisition() };
 
-            for (uint i = 0; i < (uint)bufArr.Length; i++)
+            for (uint i = 0; i < bufArr.Length; i++)
             {
                 try
                 {
@@ -93,7 +93,7 @@ namespace CommonBoardTests
         {
             BufferedAcquisition[] bufArr = { new SequenceAcquisition(), new CircularAcquisition() };
 
-            for (uint i = 0; i < (uint)bufArr.Length; i++)
+            for (uint i = 0; i < bufArr.Length; i++)
             {
                 bufArr[i].Open(BoardNumber, "cls211-256x256-E1.r64");
                 bufArr[i].Close();
@@ -105,7 +105,7 @@ namespace CommonBoardTests
         {
             BufferedAcquisition[] bufArr = { new SequenceAcquisition(), new CircularAcquisition() };
 
-            for (uint i = 0; i < (uint)bufArr.Length; i++)
+            for (uint i = 0; i < bufArr.Length; i++)
             {
                 bufArr[i].Open(BoardNumber);
                 bufArr[i].LoadCameraFile("cls211-256x256-E1.r64");

@@ -57,7 +57,7 @@ namespace SequenceAcquisitionTests
             }
 
             [TearDown]
-            public void OnTimeTearDown()
+            public void OneTimeTearDown()
             {
                 // This runs in reverse order of set-up: the camera file is unloaded before the
                 // board is closed.
@@ -358,7 +358,7 @@ namespace SequenceAcquisitionTests
 
             // Confirm that the default settings pass the tests
             Seq.SetSetupOptions(BufferAcquisition.SetupOptions.Default);
-            Seq.Setup(NumBuffers, 4096);
+            Seq.Setup(NumBuffers, Alignment);
             Seq.StartAcquisition();
             Assert.IsTrue(Seq.WaitForSequenceDone(Timeout) == BufferAcquisition.SeqDoneReturns.SequenceCaptured);
             TestSimulatorData.TheInstance.CheckImageData(Seq);
@@ -411,7 +411,7 @@ namespace SequenceAcquisitionTests
             Seq.SetSetupOptions(BufferAcquisition.SetupOptions.Default);
             // Second pass with explicit alignment. An asynchronous stop must lead to the same
             // final state.
-            Seq.Setup(NumBuffers, 4096);
+            Seq.Setup(NumBuffers, Alignment);
 
             Seq.StartAcquisition();
 
@@ -459,7 +459,7 @@ namespace SequenceAcquisitionTests
 
             // Confirm that the default settings pass the tests
             Seq.SetSetupOptions(BufferAcquisition.SetupOptions.Default);
-            Seq.Setup(NumBuffers, 4096);
+            Seq.Setup(NumBuffers, Alignment);
 
             Seq.StartAcquisition();
 
@@ -498,7 +498,7 @@ namespace SequenceAcquisitionTests
 
             // Confirm that the default settings pass the tests
             Seq.SetSetupOptions(BufferAcquisition.SetupOptions.Default);
-            Seq.Setup(NumBuffers, 4096);
+            Seq.Setup(NumBuffers, Alignment);
 
             Seq.StartAcquisition();
             Seq.StopAcquisition();
@@ -558,7 +558,7 @@ namespace SequenceAcquisitionTests
 
             // Confirm that the default settings pass the tests
             Seq.SetSetupOptions(BufferAcquisition.SetupOptions.Default);
-            Seq.Setup(NumBuffers, 4096);
+            Seq.Setup(NumBuffers, Alignment);
         
             Seq.StartAcquisition();
             Seq.PauseAcquisition();
@@ -718,7 +718,7 @@ namespace SequenceAcquisitionTests
 
             // Confirm that the default settings pass the tests
             Seq.SetSetupOptions(BufferAcquisition.SetupOptions.Default);
-            Seq.Setup(NumBuffers, 4096);
+            Seq.Setup(NumBuffers, Alignment);
 
             // Start an async Acquisition and wait for done
             Seq.StartAcquisition(BufferAcquisition.AcqControlOptions.Async);
@@ -887,7 +887,7 @@ namespace SequenceAcquisitionTests
 
             // Confirm that the default settings pass the tests
             Seq.SetSetupOptions(BufferAcquisition.SetupOptions.Default);
-            Seq.Setup(NumBuffers, 4096);
+            Seq.Setup(NumBuffers, Alignment);
 
             // Start an async Acquisition and wait for done
             Seq.StartAcquisition(BufferAcquisition.AcqControlOptions.Async);
@@ -1067,7 +1067,7 @@ namespace SequenceAcquisitionTests
 
             // Confirm that the default settings pass the tests
             Seq.SetSetupOptions(BufferAcquisition.SetupOptions.Default);
-            Seq.Setup(NumBuffers, 4096);
+            Seq.Setup(NumBuffers, Alignment);
 
             // Start a Async Acquisition and wait for done
             Seq.StartAcquisition(BufferAcquisition.AcqControlOptions.Async);
@@ -2220,7 +2220,7 @@ namespace SequenceAcquisitionTests
             for (uint i = 0; i < NumBuffers; i++)
             {
                 // Get data.
-                byte *data = (byte *)(IntPtr)Seq.GetBufferPointer(i);
+                byte *data = (byte *)Seq.GetBufferPointer(i);
                 for (uint j = 0; j < FrameSize; j++)
                 {
                     // Confirm data is index by a simulator.

@@ -126,7 +126,7 @@ namespace SequenceBoardTests
             Assert.AreSame(seqAcq1, seqAcq2);
 
             // Open Board 0
-            seqAcq1.Open((UInt32)0);
+            seqAcq1.Open(0);
             // Both checks read the same object, so they show that assignment copies the reference,
             // not the board state.
             Assert.IsTrue(seqAcq1.GetBoardNumber() == 0);
@@ -175,8 +175,7 @@ namespace SequenceBoardTests
             // directory.
             seqAcq.Open(BoardNumber, @"cls211-256x256-E1.r64");
             seqAcq.SetSetupOptions(SetupOptions.Default);
-            // Ten buffers are set up directly, not through the NumBuffers field.
-            seqAcq.Setup(10);
+            seqAcq.Setup(TestParameters.NumBuffers);
             // Async returns at once; the wait below is what blocks until the sequence completes.
             seqAcq.StartAcquisition(AcqControlOptions.Async);
             // 500 ms is the whole time allowed for the ten-frame sequence to be captured.

@@ -1,7 +1,5 @@
 using System;
-using System.Runtime.ConstrainedExecution;
 using BufferAcquisition;
-using Microsoft.Win32.SafeHandles;
 
 namespace TestSupportClasses
 {
@@ -35,7 +33,7 @@ namespace TestSupportClasses
             {
                 // Each buffer must be at least frameSize bytes long, since it is read through a
                 // raw pointer with no bounds check.
-                byte* pBuf = (byte*)(IntPtr)Buf.GetBufferPointer(bufferNum);
+                byte* pBuf = (byte*)Buf.GetBufferPointer(bufferNum);
                 CheckBufferData(pBuf, frameSize, Xsize);
             }
         }
@@ -47,7 +45,7 @@ namespace TestSupportClasses
 
             for (uint bufferNum = 0; bufferNum < numBuffers; bufferNum++)
             {
-                byte* pBuf = (byte*)(IntPtr)Buf.GetBufferPointer(bufferNum);
+                byte* pBuf = (byte*)Buf.GetBufferPointer(bufferNum);
                 CheckBufferZeroData(pBuf, frameSize);
             }
         }
@@ -60,7 +58,7 @@ namespace TestSupportClasses
 
             for (uint bufferNum = 0; bufferNum < numBuffers; bufferNum++)
             {
-                byte* pBuf = (byte*)(IntPtr)Buf.GetBufferPointer(bufferNum);
+                byte* pBuf = (byte*)Buf.GetBufferPointer(bufferNum);
                 // Buffers 0, 1, 8 and 9 are expected to stay zero and the rest to hold the
                 // pattern; this fits 10 buffers with a sequence covering buffers 2 to 7.
                 if (bufferNum == 0 || bufferNum ==1 || bufferNum == 8 || bufferNum == 9)
