@@ -6,12 +6,13 @@ using System.IO;
 using System.Threading;
 using BufferAcquisition;
 using NUnit.Framework;
+using TestSupportClasses;
 
 namespace BufferAcquisitionTests
 {
-    /// <summary>Library jobs that the first commit's tests leave out, on the simulated boards.</summary>
+    /// <summary>Library features that the other test folders leave out, on the simulated boards.</summary>
     [TestFixture]
-    public class LibraryJobTests
+    public class LibraryTests
     {
         CircularAcquisition m_Cir;
 
@@ -87,7 +88,7 @@ namespace BufferAcquisitionTests
             BufferInfo info = new BufferInfo();
             m_Cir.Setup(2);
             m_Cir.StartAcquisition();
-            Assert.AreEqual(WaitFrameDoneReturns.FrameAcquired, m_Cir.WaitForFrameDone(3000, ref info));
+            Assert.AreEqual(WaitFrameDoneReturns.FrameAcquired, m_Cir.WaitForFrameDone(TestParameters.Timeout, ref info));
             m_Cir.StopAcquisition();
             return m_Cir.GetBufferData(info.m_BufferNumber);
         }
@@ -105,7 +106,7 @@ namespace BufferAcquisitionTests
             setup.Join();
             GC.Collect();
             m_Cir.StartAcquisition();
-            m_Cir.WaitForFrameDone(3000, ref info);
+            m_Cir.WaitForFrameDone(TestParameters.Timeout, ref info);
             m_Cir.StopAcquisition();
             Assert.AreEqual(15, buffers[(int)info.m_BufferNumber][63]);
         }
